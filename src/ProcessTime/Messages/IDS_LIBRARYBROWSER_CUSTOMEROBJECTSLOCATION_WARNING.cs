@@ -1,0 +1,34 @@
+#region	Using Directives
+
+using torneTec.Common.MessageHandler;
+
+#endregion
+
+namespace torneTec.Messages
+{
+    /// @cond __NO_MESSAGE_DOCUMENTATION
+    /// <summary>
+    /// MessageClass
+    /// </summary>
+    public class IDS_LIBRARYBROWSER_CUSTOMEROBJECTSLOCATION_WARNING : BaseMessage
+    {
+        #region Construction
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="IDS_LIBRARYBROWSER_CUSTOMEROBJECTSLOCATION_WARNING" /> class.
+        /// </summary>
+        public IDS_LIBRARYBROWSER_CUSTOMEROBJECTSLOCATION_WARNING()
+            : base(Severity.Warning)
+        {
+            ModuleName = "MotionDeskLibraryBrowser";
+            MainModuleNumber = 31;
+            SubModuleNumber = 3;
+            MessageCode = 4;
+            DialogFormat = DialogFormat.ShowNotificationIcon | DialogFormat.ShowWindow | DialogFormat.OkButton | DialogFormat.Modal;
+        }
+        #endregion
+
+
+    }
+    /// @endcond
+}

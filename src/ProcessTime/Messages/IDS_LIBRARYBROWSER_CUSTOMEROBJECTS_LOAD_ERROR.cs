@@ -1,0 +1,32 @@
+#region	Using Directives
+
+using torneTec.Common.MessageHandler;
+
+#endregion
+
+namespace torneTec.Messages
+{
+    /// @cond __NO_MESSAGE_DOCUMENTATION
+    /// <summary>
+    /// MessageClass
+    /// </summary>
+    public class IDS_LIBRARYBROWSER_CUSTOMEROBJECTS_LOAD_ERROR : BaseMessage
+    {
+        #region Construction
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="IDS_LIBRARYBROWSER_CUSTOMEROBJECTS_LOAD_ERROR"/> class.
+        /// </summary>
+        public IDS_LIBRARYBROWSER_CUSTOMEROBJECTS_LOAD_ERROR()
+            : base(Severity.Error)
+        {
+            ModuleName = "MotionDeskLibraryBrowser";
+            MainModuleNumber = 31;
+            SubModuleNumber = 3;
+            MessageCode = 5;
+            DialogFormat = DialogFormat.ShowNotificationIcon | DialogFormat.ShowWindow | DialogFormat.OkButton | DialogFormat.Modal;
+        }
+        #endregion
+    }
+    /// @endcond
+}
