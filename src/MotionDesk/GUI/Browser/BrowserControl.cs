@@ -1370,6 +1370,8 @@ namespace torneTec.MotionDesk.LibraryBrowser
             try
             {
                 this.LibBrowserHirarchicalView.ClearSelNodes();
+                // Mono collapses a selected node that it removes, which BeforeCollapse takes for the user's collapse.
+                this.LibBrowserHirarchicalView.SelectedNode = null;
                 this.LibBrowserHirarchicalView.Nodes.Clear();
                 if (this.LibBrowserHirarchicalView.ImageList != null)
                 {
@@ -1902,7 +1904,16 @@ namespace torneTec.MotionDesk.LibraryBrowser
             // any exception heres should be propagated to caller
             bool isReadAccess = false;
 
-            DirectorySecurity tDirSecurity = dir.GetAccessControl(AccessControlSections.Owner);
+            DirectorySecurity tDirSecurity;
+            try
+            {
+                tDirSecurity = dir.GetAccessControl(AccessControlSections.Owner);
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // No access control lists here (Mono): a folder that can't be read fails in GetDirectories.
+                return true;
+            }
             AuthorizationRuleCollection rules = tDirSecurity.GetAccessRules(
               true, true, typeof(NTAccount));
 

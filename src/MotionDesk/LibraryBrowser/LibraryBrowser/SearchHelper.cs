@@ -228,7 +228,7 @@ namespace torneTec.LibraryBrowser
                                     string fName = fInfo.Name.Replace(fInfo.Extension, string.Empty);
                                     string sName = subDir.Name.Substring(1);
                                     if (sName.Equals(fName))
-                                        aCompleteCollection.Add(subDir.ToString().Substring(1));
+                                        aCompleteCollection.Add(subDir.Name.Substring(1));
                                     break;
                                 }
                             }
