@@ -1,7 +1,6 @@
 // What the tests share: a small library in a temp folder, the add-in joined as the MotionDesk stand-in joins it, and
 // the user's input, raised through the controls' own handlers or, for mouse and keyboard, through the X server (XTest).
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
