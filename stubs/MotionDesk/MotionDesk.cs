@@ -49,6 +49,7 @@ namespace MotionDesk
         private readonly MotionDeskLibraryBrowser browser = new MotionDeskLibraryBrowser();
         private readonly Panel dockingArea = new Panel { Dock = DockStyle.Left, Width = 320 };
         private readonly ListBox scene = new ListBox { Dock = DockStyle.Fill, AllowDrop = true };
+        private readonly ILibraryBrowserSettings settings;
 
         public MainWindow()
         {
@@ -83,7 +84,7 @@ namespace MotionDesk
             dockingArea.Resize += (s, e) => browser.SetWindowSize(dockingArea.ClientSize.Width, dockingArea.ClientSize.Height);
             browser.SetWindowSize(dockingArea.ClientSize.Width, dockingArea.ClientSize.Height);
 
-            ILibraryBrowserSettings settings = (ILibraryBrowserSettings)new ServiceProvider().GetService(typeof(ILibraryBrowserSettings).GUID);
+            settings = (ILibraryBrowserSettings)new ServiceProvider().GetService(typeof(ILibraryBrowserSettings).GUID);
             settings.LibraryBrowserSettings(true, true);
             userData.Restore();
         }
@@ -116,7 +117,6 @@ namespace MotionDesk
 
         private void Scene_DragDrop(object sender, DragEventArgs e)
         {
-            ILibraryBrowserSettings settings = (ILibraryBrowserSettings)new ServiceProvider().GetService(typeof(ILibraryBrowserSettings).GUID);
             foreach (string path in (List<string>)e.Data.GetData(typeof(List<string>)))
             {
                 string line = path + " (right button: " + settings.IsRightMouseButtonClickedOnDrag() + ")";
