@@ -137,16 +137,16 @@ internal sealed class Host : IDisposable
     }
 
     /// <summary>
-    /// Raises an event through the control's own protected On... method, as its window would.
+    /// Raises an event through the component's own On... method, as its window would.
     /// </summary>
-    public static void Raise(Control control, string method, EventArgs e)
+    public static void Raise(object target, string method, EventArgs e)
     {
-        Type type = control.GetType();
+        Type type = target.GetType();
         while (type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null) == null)
         {
             type = type.BaseType;
         }
-        type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
     }
 
     public static void Pump(int milliseconds)

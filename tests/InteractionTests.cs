@@ -27,6 +27,11 @@ public class InteractionTests
         using (Library library = new Library())
         {
             string car = library.Object("torneTec/Vehicles", "Car");
+            using (Bitmap red = new Bitmap(16, 16))
+            {
+                Graphics.FromImage(red).Clear(Color.Red);
+                red.Save(Path.Combine(car, "ToolTip.png"));
+            }
             using (Host host = new Host(Path.Combine(library.Root, "UserData.xml")))
             {
                 User.Do(() => User.MoveTo(new Point(1000, 900)));
@@ -39,6 +44,11 @@ public class InteractionTests
                 Assert.Equal(car, tooltip.ImageFilePath);
                 Assert.Equal("ToolTip", tooltip.ImageFileName);
                 Assert.True(tooltip.Active);
+                using (Bitmap drawn = new Bitmap(256, 256))
+                {
+                    Host.Raise(tooltip, "OnDraw", new DrawToolTipEventArgs(Graphics.FromImage(drawn), host.Tree, host.Tree, new Rectangle(0, 0, 256, 256), "Car", Color.White, Color.Black, host.Tree.Font));
+                    Assert.Equal(Color.Red.ToArgb(), drawn.GetPixel(128, 128).ToArgb());
+                }
 
                 Host.Raise(host.Tree, "OnNodeMouseHover", new TreeNodeMouseHoverEventArgs(vehicles));
                 Host.Pump(2300);

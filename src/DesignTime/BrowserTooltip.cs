@@ -80,7 +80,8 @@ namespace torneTec.LibraryBrowser
                 i_ImageSource = i_ImageFilePath + "\\" + i_ImageFileName + ".png";
                 if (File.Exists(i_ImageSource)) // check whether the file exists?
                 {
-                    i_Image = new Bitmap(i_ImageSource);    //The tool tip image from the library browser directory
+                    // libgdiplus opens a named file itself, past Mono's mapping of "\\": read it through System.IO.
+                    i_Image = new Bitmap(new MemoryStream(File.ReadAllBytes(i_ImageSource)));    //The tool tip image from the library browser directory
                 }
                 else
                 {

@@ -337,7 +337,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
             this.cmbsearch.Dock = System.Windows.Forms.DockStyle.Fill;
             this.cmbsearch.FormattingEnabled = true;
             this.cmbsearch.IntegralHeight = false;
-            this.cmbsearch.ItemHeight = 13;
+            // No ItemHeight: Mono draws no item text in a drop-down whose ItemHeight is set; .NET ignores it in DrawMode Normal.
             this.cmbsearch.Location = new System.Drawing.Point(0, 0);
             this.cmbsearch.Name = "cmbsearch";
             this.cmbsearch.RightToLeft = System.Windows.Forms.RightToLeft.No;
