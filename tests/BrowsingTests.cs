@@ -42,19 +42,22 @@ public class BrowsingTests
         using (Library library = new Library())
         {
             library.Object("customer/Trees", "Oak");
+            library.Object("customer/Trees", "Pine");
             string pair = library.Object("customer/Grouped Objects", "Pair");
             File.WriteAllText(Path.Combine(pair, "Pair.dae"),
                 "<COLLADA xmlns:dsattr='urn:dsattr'>\n" +
                 "<instance_node url='%Customer_Objects%/Trees/$Oak/Oak.dae' sid='ref1'/>\n" +
                 "<instance_node url='%Customer_Objects%/Trees/$Gone/Gone.dae' sid='ref2'/>\n" +
-                "<dsattr:DsObject><Attribute name='ref1_name'><Value>Big Oak</Value><Type>String</Type></Attribute></dsattr:DsObject>\n" +
+                "<instance_node url='%Customer_Objects%/Trees/$Pine/Pine.dae' sid='ref3'/>\n" +
+                "<dsattr:DsObject><Attribute name='ref1_name'><Value>Big Oak</Value><Type>String</Type></Attribute>" +
+                "<Attribute name='ref3_name'><Value>Tall Pine</Value></Attribute></dsattr:DsObject>\n" +
                 "</COLLADA>");
             using (Host host = new Host(Path.Combine(library.Root, "UserData.xml")))
             {
                 TreeNode group = host.Expand("Customer Objects", "Grouped Objects").Nodes[0];
                 Assert.Equal("Pair", group.Text);
                 Assert.Equal("MissingGroupedImage", group.ImageKey);
-                Assert.Equal(new[] { "Big Oak", "Gone" }, Host.Texts(group.Nodes));
+                Assert.Equal(new[] { "Big Oak", "Gone", "Tall Pine" }, Host.Texts(group.Nodes));
                 Assert.NotEqual("MissingReferenceGroupedImage", group.Nodes[0].ImageKey);
                 Assert.Equal("MissingReferenceGroupedImage", group.Nodes[1].ImageKey);
             }

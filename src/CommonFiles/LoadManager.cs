@@ -364,8 +364,11 @@ namespace torneTec.LibraryBrowser
             string key = "MissingGroupedImage";
             Stream imageStream = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.crosspreview.png");
             Bitmap myBitmap = new Bitmap(imageStream);
+            if (!treeViewImageList.Images.ContainsKey(key))
+            {
+                treeViewImageList.Images.Add(key.ToString(), myBitmap.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, new IntPtr()));
+            }
             imageStream.Close();
-            treeViewImageList.Images.Add(key.ToString(), myBitmap.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, new IntPtr()));
             myBitmap.Dispose();
             tn.ImageKey = key.ToString();
             tn.SelectedImageKey = key.ToString();
@@ -485,7 +488,7 @@ namespace torneTec.LibraryBrowser
                     IEnumerable<XElement> allElements = doc.Descendants();
                     var mylist = allElements.Where(x => x.Name.LocalName == "Attribute" && x.Attribute("name").Value == attributeType)
                         .SelectMany(x => x.Elements()).ToList();
-                    return mylist.Count > 1 ? (string)mylist[0].Value : string.Empty;
+                    return mylist.Count > 0 ? (string)mylist[0].Value : string.Empty;
                 }
                 else
                     return string.Empty;

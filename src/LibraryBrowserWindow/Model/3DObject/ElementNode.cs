@@ -18,6 +18,8 @@ namespace torneTec.LibraryBrowser
     /// </summary>
     public class ElementNode : IElementNode
     {
+        private static readonly Random ran = new Random();
+
         /// <summary>
         /// This methos is used to create the parent node for the tree.
         /// </summary>
@@ -47,21 +49,24 @@ namespace torneTec.LibraryBrowser
                     if (allowParent)
                     {
                         Bitmap img;
+                        Stream str;
                         if (subDir.Name.Equals("Grouped Objects"))
                         {
-                            Stream str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.groupobject.png");
+                            str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.groupobject.png");
                             img = new Bitmap(str);
-                            str.Close();
                         }
                         else
                         {
-                            Stream str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.folder.png");
+                            str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.folder.png");
                             img = new Bitmap(str);
-                            str.Close();
                         }
 
-                        imageList.Images.Add(imageKey.ToString(), img.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                        if (!imageList.Images.ContainsKey(imageKey))
+                        {
+                            imageList.Images.Add(imageKey.ToString(), img.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                        }
                         img.Dispose();
+                        str.Close();
                     }
 
                     newNode.Name = "Parent";
@@ -140,7 +145,7 @@ namespace torneTec.LibraryBrowser
                     bool found = false;
                     foreach (var file in subDir.GetFiles())
                     {
-                        if (".dae || .wrl".ToString().ToLower().Contains(file.Extension.ToLower()))
+                        if (file.Extension.ToLower() == ".dae" || file.Extension.ToLower() == ".wrl")
                         {
                             found = true;
                             break;
@@ -215,7 +220,7 @@ namespace torneTec.LibraryBrowser
                 {
                     foreach (var file in subDir.GetFiles())
                     {
-                        if (".dae || .wrl".ToString().ToLower().Contains(file.Extension.ToLower()))
+                        if (file.Extension.ToLower() == ".dae" || file.Extension.ToLower() == ".wrl")
                         {
                             found = true;
                             break;
@@ -280,7 +285,6 @@ namespace torneTec.LibraryBrowser
                     image = new Bitmap(previewPath.ToString());
                     if (imageList.Images.Keys.Contains(imageKey))
                     {
-                        Random ran = new Random();
                         imageKey += ran.Next().ToString();
                     }
 
@@ -291,8 +295,11 @@ namespace torneTec.LibraryBrowser
                     imageKey = "DefaultPreviewImage";
                     Stream str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.defaultpreview.png");
                     image = new Bitmap(str);
+                    if (!imageList.Images.ContainsKey(imageKey))
+                    {
+                        imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                    }
                     str.Close();
-                    imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 }
 
                 image.Dispose();
@@ -322,8 +329,11 @@ namespace torneTec.LibraryBrowser
                 string imageKey = "MissingReferenceGroupedImage";
                 Stream str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.referencecrosspreview.png");
                 Bitmap image = new Bitmap(str);
+                if (!imageList.Images.ContainsKey(imageKey))
+                {
+                    imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                }
                 str.Close();
-                imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 image.Dispose();
                 image = null;
                 current.ImageKey = imageKey.ToString();
@@ -367,6 +377,11 @@ namespace torneTec.LibraryBrowser
                 if (File.Exists(previewPath.ToString()))
                 {
                     image = new Bitmap(previewPath.ToString());
+                    if (imageList.Images.Keys.Contains(imageKey))
+                    {
+                        imageKey += ran.Next().ToString();
+                    }
+
                     imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 }
                 else
@@ -374,8 +389,11 @@ namespace torneTec.LibraryBrowser
                     imageKey = "DefaultPreviewImage";
                     Stream str = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.defaultpreview.png");
                     image = new Bitmap(str);
+                    if (!imageList.Images.ContainsKey(imageKey))
+                    {
+                        imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                    }
                     str.Close();
-                    imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 }
 
                 image.Dispose();
