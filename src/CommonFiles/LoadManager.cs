@@ -113,6 +113,7 @@ namespace torneTec.LibraryBrowser
                                     if (!subDir.Name.Substring(1).Equals(j.Name.Replace(j.Extension, string.Empty)))
                                     {
                                         IsSearchTextExists = false;
+                                        continue;
                                     }
                                     if (IsSearchTextExists)
                                     {
@@ -213,7 +214,7 @@ namespace torneTec.LibraryBrowser
                                     //check whether folder contains dae name exists as MD native object using onlt with filename
                                     if (!subDir.Name.Substring(1).Equals(j.Name.Replace(j.Extension, string.Empty)))
                                     {
-                                        break;
+                                        continue;
                                     }
                                     Add3DObjectToTreeView(node, subDir, j.Name.ToString(), treeViewImageList);
                                     break;

@@ -78,14 +78,16 @@ namespace torneTec.LibraryBrowser
                 e.DrawBorder();
 
                 i_ImageSource = i_ImageFilePath + "\\" + i_ImageFileName + ".png";
+                Stream imageStream;
                 if (File.Exists(i_ImageSource)) // check whether the file exists?
                 {
                     // libgdiplus opens a named file itself, past Mono's mapping of "\\": read it through System.IO.
-                    i_Image = new Bitmap(new MemoryStream(File.ReadAllBytes(i_ImageSource)));    //The tool tip image from the library browser directory
+                    imageStream = new MemoryStream(File.ReadAllBytes(i_ImageSource));
+                    i_Image = new Bitmap(imageStream);    //The tool tip image from the library browser directory
                 }
                 else
                 {
-                    Stream imageStream = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.defaulttooltip.png");  //Read the image from the resources
+                    imageStream = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.defaulttooltip.png");  //Read the image from the resources
                     i_Image = new Bitmap(imageStream);
                 }
                 // Draw the image on the tooltip
@@ -93,6 +95,7 @@ namespace torneTec.LibraryBrowser
 
                 //Disposing the image object after usage.
                 i_Image.Dispose();
+                imageStream.Close();
                 e.Graphics.Dispose();
             }
             catch (FileNotFoundException) //FNF Exceptions

@@ -265,9 +265,10 @@ namespace torneTec.LibraryBrowser
                 {
                     strTag = "ViewMode";
                     object objectValue;
-                    if (stream.ReadData(ref strTag, out objectValue) == (int)OperationResult.dsERR_OK)
+                    BrowserMode storedViewMode;
+                    if (stream.ReadData(ref strTag, out objectValue) == (int)OperationResult.dsERR_OK && Enum.TryParse(Convert.ToString(objectValue), out storedViewMode))
                     {
-                        viewMode = (BrowserMode)Enum.Parse(typeof(BrowserMode), Convert.ToString(objectValue));
+                        viewMode = storedViewMode;
                     }
 
                     strTag = "RecentSearch";

@@ -1140,6 +1140,8 @@ namespace torneTec.MotionDesk.LibraryBrowser
             this.pt = this.PointToClient(System.Windows.Forms.Cursor.Position);
             this.toolTipTimer.Interval = 2000;
             this.toolTipTimer.Enabled = true;
+            this.toolTipTimer.Tick -= new EventHandler(this.HierarchicalNodeToolTip);
+            this.toolTipTimer.Tick -= new EventHandler(this.FlatNodeToolTip);
             if (isHierarchicalView)
             {
                 this.toolTipTimer.Tick += new EventHandler(this.HierarchicalNodeToolTip);
@@ -1382,21 +1384,19 @@ namespace torneTec.MotionDesk.LibraryBrowser
 
                 Stream imgStream = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.dspaceobject.png");
                 Bitmap img = new Bitmap(imgStream);
-                imgStream.Close();
                 //Creating custom RootNotes for dSPACEOBjects
-                if (this.CreateCustomerdSPACENodesToTreeViewMultiSelect(this.LibBrowserHirarchicalView, "torneTec Objects (Read-only)", this.dSPACEobjectsPath, img))
-                {
-                    customerOrdSPACEObjectNodeIndex = 0;
-                }
+                this.CreateCustomerdSPACENodesToTreeViewMultiSelect(this.LibBrowserHirarchicalView, "torneTec Objects (Read-only)", this.dSPACEobjectsPath, img);
+                customerOrdSPACEObjectNodeIndex = 0;
+                imgStream.Close();
 
                 //Creating custom RootNotes for CustomerOBjects
                 imgStream = this.GetType().Assembly.GetManifestResourceStream("torneTec.MotionDesk.LibraryBrowser.Resources.customerobjects.png");
                 img = new Bitmap(imgStream);
-                imgStream.Close();
                 if (this.CreateCustomerdSPACENodesToTreeViewMultiSelect(this.LibBrowserHirarchicalView, "Customer Objects", this.CustomerObjectsPath, img))
                 {
                     customerOrdSPACEObjectNodeIndex = 1;
                 }
+                imgStream.Close();
                 img.Dispose();
             }
             catch (NullReferenceException)
@@ -1428,7 +1428,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
             {
                 MessageManager.Instance.Submit(new torneTec.Messages.IDS_LIBRARYBROWSER_CUSTOMEROBJECTS_LOAD_ERROR());
             }
-            else if ((customerOrdSPACEObjectNodeIndex == 1))
+            else if ((customerOrdSPACEObjectNodeIndex == -1))
             {
                 MessageManager.Instance.Submit(new torneTec.Messages.IDS_LIBRARYBROWSER_dSPACEOBJECTS_LOAD_ERROR());
             }
@@ -1527,6 +1527,8 @@ namespace torneTec.MotionDesk.LibraryBrowser
             }
             catch
             {
+                this.LibBrowserHirarchicalView.EndUpdate();
+                this.Cursor = Cursors.Default;
             }
         }
 
@@ -1740,6 +1742,8 @@ namespace torneTec.MotionDesk.LibraryBrowser
             ////When OutOfMemory happens while TreeNode.Clone() is called.
             catch (OutOfMemoryException)
             {
+                this.LibBrowserHirarchicalView.EndUpdate();
+                this.Cursor = Cursors.Default;
             }            
         }
 
@@ -1808,6 +1812,8 @@ namespace torneTec.MotionDesk.LibraryBrowser
             }
             catch
             {
+                this.LibBrowserFlatView.EndUpdate();
+                this.Cursor = Cursors.Default;
             }
         }
 
@@ -1907,7 +1913,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
             DirectorySecurity tDirSecurity;
             try
             {
-                tDirSecurity = dir.GetAccessControl(AccessControlSections.Owner);
+                tDirSecurity = dir.GetAccessControl(AccessControlSections.Access);
             }
             catch (PlatformNotSupportedException)
             {

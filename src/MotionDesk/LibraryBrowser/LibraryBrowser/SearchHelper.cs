@@ -223,13 +223,15 @@ namespace torneTec.LibraryBrowser
                         {
                             foreach (FileInfo fInfo in subDir.GetFiles())
                             {
-                                if ((".dae || .wrl").ToString().ToLower().Contains(fInfo.Extension.ToLower()))
+                                if (fInfo.Extension.ToLower() == ".dae" || fInfo.Extension.ToLower() == ".wrl")
                                 {
                                     string fName = fInfo.Name.Replace(fInfo.Extension, string.Empty);
                                     string sName = subDir.Name.Substring(1);
                                     if (sName.Equals(fName))
+                                    {
                                         aCompleteCollection.Add(subDir.Name.Substring(1));
-                                    break;
+                                        break;
+                                    }
                                 }
                             }
                             ret = true;
