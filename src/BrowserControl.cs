@@ -558,7 +558,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
                     {
                         this.StopToolTipTimer();
                         this.currentToolTipNode = n;
-                        this.LibBrowserHierarchicalTooltip(true);
+                        this.StartToolTipTimer(true);
                     }
                 }
             }
@@ -580,7 +580,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
                     {
                         this.StopToolTipTimer();
                         this.currentToolTipNode = n;
-                        this.LibBrowserHierarchicalTooltip(false);
+                        this.StartToolTipTimer(false);
                     }
                 }
             }
@@ -621,14 +621,14 @@ namespace torneTec.MotionDesk.LibraryBrowser
             this.StopToolTipTimer();
             this.currentToolTipNode = e.Node;
             this.currentNode = e.Node;
-            this.LibBrowserHierarchicalTooltip(true);
+            this.StartToolTipTimer(true);
         }
 
         private void LibBrowserFlatView_NodeMouseHover(object sender, TreeNodeMouseHoverEventArgs e)
         {
             this.StopToolTipTimer();
             this.currentToolTipNode = e.Node;
-            this.LibBrowserHierarchicalTooltip(false);
+            this.StartToolTipTimer(false);
         }
 
         private void LibBrowserHirarchicalView_MouseUp(object sender, MouseEventArgs e)
@@ -1135,7 +1135,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
         /// Displays tool tip on mouse hover.
         /// </summary>
         /// <param name="isHierarchicalView">check mode type.</param>
-        private void LibBrowserHierarchicalTooltip(bool isHierarchicalView)
+        private void StartToolTipTimer(bool isHierarchicalView)
         {
             this.pt = this.PointToClient(System.Windows.Forms.Cursor.Position);
             this.toolTipTimer.Interval = 2000;
@@ -1293,10 +1293,10 @@ namespace torneTec.MotionDesk.LibraryBrowser
             this.cmbsearch.Items.Clear();
             if (this.chkObjectNames && this.chkKeyWords)
             {
-                List<string> m_paths = new List<string>();
-                m_paths.Add(this.dSPACEobjectsPath + "\\torneTecKeywords.xml");
-                m_paths.Add(this.CustomerObjectsPath + "\\CustomerKeywords.xml");
-                this.searchHelper.AddAndShowKeywords(this.cmbsearch, this.chkObjectNames, m_paths);
+                List<string> keywordPaths = new List<string>();
+                keywordPaths.Add(this.dSPACEobjectsPath + "\\torneTecKeywords.xml");
+                keywordPaths.Add(this.CustomerObjectsPath + "\\CustomerKeywords.xml");
+                this.searchHelper.AddAndShowKeywords(this.cmbsearch, this.chkObjectNames, keywordPaths);
                 this.searchHelper.ShowObjectNames(this.cmbsearch, this.recentSearchedCollection);
             }
             else if (this.chkObjectNames)
@@ -1306,10 +1306,10 @@ namespace torneTec.MotionDesk.LibraryBrowser
             }
             else if (this.chkKeyWords)
             {
-                List<string> m_paths = new List<string>();
-                m_paths.Add(this.dSPACEobjectsPath + "\\torneTecKeywords.xml");
-                m_paths.Add(this.CustomerObjectsPath + "\\CustomerKeywords.xml");
-                this.searchHelper.AddAndShowKeywords(this.cmbsearch, this.chkObjectNames, m_paths);
+                List<string> keywordPaths = new List<string>();
+                keywordPaths.Add(this.dSPACEobjectsPath + "\\torneTecKeywords.xml");
+                keywordPaths.Add(this.CustomerObjectsPath + "\\CustomerKeywords.xml");
+                this.searchHelper.AddAndShowKeywords(this.cmbsearch, this.chkObjectNames, keywordPaths);
             }
         }
 
@@ -2067,13 +2067,13 @@ namespace torneTec.MotionDesk.LibraryBrowser
             AutoCompleteStringCollection collection = new AutoCompleteStringCollection();
             if (this.chkObjectNames)
             {
-                string[] m_Path = new string[] { this.dSPACEobjectsPath, this.CustomerObjectsPath };
-                this.searchHelper.GetSuggesstionForObjectNames(m_Path, collection);
+                string[] objectPaths = new string[] { this.dSPACEobjectsPath, this.CustomerObjectsPath };
+                this.searchHelper.GetSuggesstionForObjectNames(objectPaths, collection);
             }
             if (this.chkKeyWords)
             {
-                string[] m_Path = new string[] { this.dSPACEobjectsPath + "\\torneTecKeywords.xml", this.CustomerObjectsPath + "\\CustomerKeywords.xml" };
-                this.searchHelper.GetSuggesstionForKeywords(m_Path, collection);
+                string[] keywordPaths = new string[] { this.dSPACEobjectsPath + "\\torneTecKeywords.xml", this.CustomerObjectsPath + "\\CustomerKeywords.xml" };
+                this.searchHelper.GetSuggesstionForKeywords(keywordPaths, collection);
             }
             this.cmbsearch.AutoCompleteCustomSource = collection;
         }

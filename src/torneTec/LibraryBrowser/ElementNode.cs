@@ -135,12 +135,12 @@ namespace torneTec.LibraryBrowser
         {
             try
             {
-                string str1 = Path.GetDirectoryName(fpath);
-                string tvKey = Path.GetFileNameWithoutExtension(str1);
+                string objectFolderPath = Path.GetDirectoryName(fpath);
+                string tvKey = Path.GetFileNameWithoutExtension(objectFolderPath);
 
                 TreeNode newNode = null;
-                var subDir = new DirectoryInfo(str1);
-                if (Directory.Exists(str1))
+                var subDir = new DirectoryInfo(objectFolderPath);
+                if (Directory.Exists(objectFolderPath))
                 {
                     bool found = false;
                     foreach (var file in subDir.GetFiles())

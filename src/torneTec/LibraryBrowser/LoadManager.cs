@@ -21,7 +21,7 @@ namespace torneTec.LibraryBrowser
 
         #region Private Fields
 
-        private ElementNode newNode = new ElementNode();
+        private ElementNode elementNode = new ElementNode();
         private SearchHelper searchHelper = new SearchHelper();
         #endregion
 
@@ -354,11 +354,11 @@ namespace torneTec.LibraryBrowser
         /// <param name="treeViewImageList"></param>
         private void AddParentNode(TreeNode node, DirectoryInfo subDir, ImageList treeViewImageList, bool allowParent)
         {
-            newNode.CreateParentNode(node, subDir, treeViewImageList, allowParent);
+            elementNode.CreateParentNode(node, subDir, treeViewImageList, allowParent);
         }
         private void Add3DObjectToTreeView(TreeNode node, DirectoryInfo subDir, string fileName, ImageList treeViewImageList)
         {
-            newNode.Create3DObjectTreeNode(node, subDir, treeViewImageList, this.ObjectCollection, fileName);
+            elementNode.Create3DObjectTreeNode(node, subDir, treeViewImageList, this.ObjectCollection, fileName);
         }
         private void SetMissingPreviewImagetoGroupNode(TreeNode tn, ImageList treeViewImageList)
         {
@@ -542,7 +542,7 @@ namespace torneTec.LibraryBrowser
         /// <param name="treeViewImageList"></param>
         private void AddReferenceNode(TreeNode tn, string refObjName, string fpath, ImageList treeViewImageList)
         {
-            newNode.CreateReferenceObjectNode(tn, refObjName, fpath, treeViewImageList);
+            elementNode.CreateReferenceObjectNode(tn, refObjName, fpath, treeViewImageList);
         }
 
     }

@@ -11,8 +11,8 @@ using System.IO;
 using torneTec.LibraryConfigurationProvider;
 using torneTec.Common.UserData;
 using torneTec.Common.Serialization;
-using ProcessTime= torneTec.LibraryBrowser.Messages;
-using ProcessTime2 =  torneTec.Messages;
+using torneTec.LibraryBrowser.Messages;
+using torneTec.Messages;
 namespace torneTec.LibraryBrowser
 {
     [ClassInterface(ClassInterfaceType.None)]
@@ -22,7 +22,7 @@ namespace torneTec.LibraryBrowser
 
         #region privatevariables
         private XDeskFrameLib2._Application m_Application = null;
-        private BrowserControl m_TreeView;
+        private BrowserControl m_BrowserControl;
         private ServiceProvider serviceProvider = null;
         private int parentid;
         IDSUserDataInternal m_Parent = null;
@@ -68,21 +68,21 @@ namespace torneTec.LibraryBrowser
             IDSUserDataManager dsUserDataManager = serviceProvider.GetService(typeof(IDSUserDataManager).GUID) as IDSUserDataManager;
             dsUserDataManager.RegisterUserData(1, Convert.ToString(typeof(MotionDeskLibraryBrowser).GUID));
             viewMode = BrowserMode.Hierarchical;
-            m_TreeView = new BrowserControl();
-            m_TreeView.Application = application;
+            m_BrowserControl = new BrowserControl();
+            m_BrowserControl.Application = application;
 
             //Register the service
             serviceProvider.RegisterService(this, typeof(ILibraryBrowserSettings).GUID); 
             //localization purpose
-            ILibraryBrowserSettings libBrwsrDesigntime = serviceProvider.GetService(typeof(ILibraryBrowserSettings).GUID) as ILibraryBrowserSettings;
-            libBrwsrDesigntime.LibraryBrowserSettings(false, false);
+            ILibraryBrowserSettings browserSettings = serviceProvider.GetService(typeof(ILibraryBrowserSettings).GUID) as ILibraryBrowserSettings;
+            browserSettings.LibraryBrowserSettings(false, false);
 
             m_Application = application;
-            ProcessTime.MessageManager.Instance.Submit(new ProcessTime2.IDS_COMPONENT_INITIALIZED());
+            MessageManager.Instance.Submit(new IDS_COMPONENT_INITIALIZED());
             LibraryConfigurationProvider.LibraryConfigurationProvider configPath = new LibraryConfigurationProvider.LibraryConfigurationProvider();
             if (!string.IsNullOrEmpty(configPath.CustomerObjectsLocation) && !Directory.Exists(configPath.CustomerObjectsLocation))
             {
-                ProcessTime.MessageManager.Instance.Submit(new ProcessTime2.IDS_LIBRARYBROWSER_CUSTOMEROBJECTSLOCATION_WARNING());
+                MessageManager.Instance.Submit(new IDS_LIBRARYBROWSER_CUSTOMEROBJECTSLOCATION_WARNING());
             }
         }
         /// <summary>
@@ -90,12 +90,12 @@ namespace torneTec.LibraryBrowser
         /// </summary>
         public void Uninitialize()
         {
-            if (m_TreeView != null)
+            if (m_BrowserControl != null)
             {
-                m_TreeView.Application = null;
-                m_TreeView.UnRegisterEvents();
-                m_TreeView.Dispose();
-                m_TreeView = null;
+                m_BrowserControl.Application = null;
+                m_BrowserControl.UnRegisterEvents();
+                m_BrowserControl.Dispose();
+                m_BrowserControl = null;
             }
             m_Application = null;
         }
@@ -108,7 +108,7 @@ namespace torneTec.LibraryBrowser
         public void ShowLibraryBrowser(int parentWindow)
         {
             parentid = parentWindow;
-            NativeMethods.SetParent(m_TreeView.Handle, (IntPtr)parentWindow);
+            NativeMethods.SetParent(m_BrowserControl.Handle, (IntPtr)parentWindow);
 
         }
         /// <summary>
@@ -118,9 +118,9 @@ namespace torneTec.LibraryBrowser
         /// <param name="height"></param>
         public void SetWindowSize(int width, int height)
         {
-            if (m_TreeView != null)
+            if (m_BrowserControl != null)
             {
-                m_TreeView.BrowserCtlResize(width, height);
+                m_BrowserControl.BrowserCtlResize(width, height);
             }
         }
         /// <summary>
@@ -151,7 +151,7 @@ namespace torneTec.LibraryBrowser
         /// <param name="setObjectMultiSelect"></param>
         public void LibraryBrowserSettings(bool setDrop, bool setObjectMultiSelect)
         {
-            m_TreeView.LibraryBrowserSettings(setDrop, setObjectMultiSelect);
+            m_BrowserControl.LibraryBrowserSettings(setDrop, setObjectMultiSelect);
         }
         #endregion
 
@@ -163,12 +163,12 @@ namespace torneTec.LibraryBrowser
         /// <returns></returns>
         public BrowserControl GetCurrentBrowserControl()
         {
-            return m_TreeView;
+            return m_BrowserControl;
         }
         public string GetRecentHistory()
         {
             string strPath = string.Empty;
-            foreach (string item in m_TreeView.recentSearchedCollection)
+            foreach (string item in m_BrowserControl.recentSearchedCollection)
             {
                 strPath += item + ",";
             }
@@ -188,26 +188,26 @@ namespace torneTec.LibraryBrowser
             searchItems.AddRange(itms);
             searchItems.Reverse();
             {
-                m_TreeView.cmbsearch.Items.Clear();
-                m_TreeView.cmbsearch.Items.AddRange(m_TreeView.recentSearchedCollection.ToArray());
+                m_BrowserControl.cmbsearch.Items.Clear();
+                m_BrowserControl.cmbsearch.Items.AddRange(m_BrowserControl.recentSearchedCollection.ToArray());
                 foreach (string item in searchItems)
                 {
-                    if (!string.IsNullOrEmpty(item) && !m_TreeView.cmbsearch.Items.Contains(item))
+                    if (!string.IsNullOrEmpty(item) && !m_BrowserControl.cmbsearch.Items.Contains(item))
                     {
                         if (item.Equals(Constants.ObjectNameKeywordSeperator)) break;
                       
-                        if (m_TreeView.recentSearchedCollection.Count == Constants.TotalCountOfHistoryItems)
+                        if (m_BrowserControl.recentSearchedCollection.Count == Constants.TotalCountOfHistoryItems)
                         {
-                            m_TreeView.recentSearchedCollection.RemoveAt(Constants.TotalCountOfHistoryItems - 1);
-                            m_TreeView.cmbsearch.Items.RemoveAt(Constants.TotalCountOfHistoryItems - 1);
+                            m_BrowserControl.recentSearchedCollection.RemoveAt(Constants.TotalCountOfHistoryItems - 1);
+                            m_BrowserControl.cmbsearch.Items.RemoveAt(Constants.TotalCountOfHistoryItems - 1);
                         }
 
-                        m_TreeView.cmbsearch.Items.Insert(0, item);
-                        m_TreeView.recentSearchedCollection.Insert(0, item);
+                        m_BrowserControl.cmbsearch.Items.Insert(0, item);
+                        m_BrowserControl.recentSearchedCollection.Insert(0, item);
                     }
                 }
-                m_TreeView.showHistory();
-                m_TreeView.cmbsearch.Items.Remove(string.Empty);
+                m_BrowserControl.showHistory();
+                m_BrowserControl.cmbsearch.Items.Remove(string.Empty);
             }
         }
 
@@ -220,14 +220,14 @@ namespace torneTec.LibraryBrowser
 
         public void RefreshLibraryBrowser()
         {
-            if (m_TreeView != null)
+            if (m_BrowserControl != null)
             {
-                m_TreeView.LibBrowserFlatView.IsUpdateRequired = true;
-                m_TreeView.LibBrowserHirarchicalView.IsUpdateRequired = true;
-                m_TreeView.chkExpandState = true;
-                m_TreeView.chkTreeViewStatus = true;
+                m_BrowserControl.LibBrowserFlatView.IsUpdateRequired = true;
+                m_BrowserControl.LibBrowserHirarchicalView.IsUpdateRequired = true;
+                m_BrowserControl.chkExpandState = true;
+                m_BrowserControl.chkTreeViewStatus = true;
 
-                m_TreeView.LoadTreeView();
+                m_BrowserControl.LoadTreeView();
             }
         }
 
@@ -241,7 +241,7 @@ namespace torneTec.LibraryBrowser
             set
             {
                 viewMode = value;
-                m_TreeView.ChangeViewMode(viewMode);
+                m_BrowserControl.ChangeViewMode(viewMode);
             }
         }
 
@@ -279,22 +279,22 @@ namespace torneTec.LibraryBrowser
                     }
                 }
                 serviceProvider = new ServiceProvider();
-                if (m_TreeView == null)
+                if (m_BrowserControl == null)
                 {
                     ILibraryBrowserSettings browserSettings = serviceProvider.GetService(typeof(ILibraryBrowserSettings).GUID) as ILibraryBrowserSettings;
-                    m_TreeView = browserSettings.GetCurrentBrowserControl();
+                    m_BrowserControl = browserSettings.GetCurrentBrowserControl();
                 }
 
-                if(m_TreeView!= null)
+                if(m_BrowserControl!= null)
                 {
                     if (viewMode == BrowserMode.Flat)
                     {
-                        m_TreeView.ContextMenuBrowserView.Checked = false;
-                        m_TreeView.LoadTreeView();
+                        m_BrowserControl.ContextMenuBrowserView.Checked = false;
+                        m_BrowserControl.LoadTreeView();
                     }
                     else
                     {
-                        m_TreeView.ContextMenuBrowserView.Checked = true;
+                        m_BrowserControl.ContextMenuBrowserView.Checked = true;
                     }
 
 
@@ -368,10 +368,10 @@ namespace torneTec.LibraryBrowser
         /// <param name="disposeManagedResources"><c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.</param>
         protected virtual void Dispose(bool disposeManagedResources)
         {
-            if (m_TreeView != null)
+            if (m_BrowserControl != null)
             {
-                m_TreeView.Dispose();
-                m_TreeView = null;
+                m_BrowserControl.Dispose();
+                m_BrowserControl = null;
             }
         }
         #endregion
