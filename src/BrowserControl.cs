@@ -518,7 +518,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
         }
         private void BrowserControl_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            DisplayHelp(this.applicationValue, 29400);
+            DisplayHelp(this.applicationValue, Resources.ResourceIds.LibraryBrowser);
             hlpevent.Handled = true;
         }
 
@@ -1138,7 +1138,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
         private void StartToolTipTimer(bool isHierarchicalView)
         {
             this.pt = this.PointToClient(System.Windows.Forms.Cursor.Position);
-            this.toolTipTimer.Interval = 2000;
+            this.toolTipTimer.Interval = Constants.ToolTipTimeInterval;
             this.toolTipTimer.Enabled = true;
             this.toolTipTimer.Tick -= new EventHandler(this.HierarchicalNodeToolTip);
             this.toolTipTimer.Tick -= new EventHandler(this.FlatNodeToolTip);
@@ -2024,22 +2024,22 @@ namespace torneTec.MotionDesk.LibraryBrowser
                                 Point p = System.Windows.Forms.Cursor.Position;
                                 int height = Screen.PrimaryScreen.WorkingArea.Height;
                                 int width = Screen.PrimaryScreen.WorkingArea.Width;
-                                if ((width - p.X) < 256)
+                                if ((width - p.X) < Constants.TooltipImageWidth)
                                 {                                    
-                                    this.pt.X -= 256;
+                                    this.pt.X -= Constants.TooltipImageWidth;
                                 }
                                 else
                                 {
                                     this.pt.X += 50;
                                 }
 
-                                if ((height - p.Y) < 256)
+                                if ((height - p.Y) < Constants.TooltipImageHeight)
                                 {                                    
                                     this.pt.Y -= 200;
                                 }
-                                this.browserTooltip.AutomaticDelay = 2000;
-                                this.browserTooltip.ReshowDelay = 2000;
-                                this.browserTooltip.Show(theNode.Text, this, pt, 3000);
+                                this.browserTooltip.AutomaticDelay = Constants.ToolTipTimeInterval;
+                                this.browserTooltip.ReshowDelay = Constants.ToolTipTimeInterval;
+                                this.browserTooltip.Show(theNode.Text, this, pt, Constants.ToolTipDisplayTimeInterval);
                                 this.currentToolTipNode = null;
                             }
                             else

@@ -52,7 +52,7 @@ namespace torneTec.LibraryBrowser
             {
                 if (!String.IsNullOrEmpty(cmbSearch.Text.Trim()) && !cmbSearch.Items.Contains(cmbSearch.Text.ToString()))
                 {
-                    if (recentSearchedCollection.Count < 10)
+                    if (recentSearchedCollection.Count < Constants.TotalCountOfHistoryItems)
                     {
                         if (!recentSearchedCollection.Contains(cmbSearch.Text.ToString()))
                         {
@@ -66,10 +66,10 @@ namespace torneTec.LibraryBrowser
                         {
                             recentSearchedCollection.RemoveAt(recentSearchedCollection.Count - 1);
 
-                            if (cmbSearch.Items.Count < 10)
+                            if (cmbSearch.Items.Count < Constants.TotalCountOfHistoryItems)
                                 cmbSearch.Items.RemoveAt(cmbSearch.Items.Count - 1);
                             else
-                                cmbSearch.Items.RemoveAt(9);
+                                cmbSearch.Items.RemoveAt(Constants.TotalCountOfHistoryItems - 1);
 
                             if (!recentSearchedCollection.Contains(cmbSearch.Text.ToString()))
                             {
@@ -95,7 +95,7 @@ namespace torneTec.LibraryBrowser
             recentSearchedCollection.Reverse();
             foreach (string filterToken in recentSearchedCollection)
             {
-                if (count < 10)
+                if (count < Constants.TotalCountOfHistoryItems)
                 {
                     if (!cmbSearch.Items.Contains(filterToken.ToString()))
                     {
