@@ -1057,7 +1057,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
                     {
                         if (wrapper.Node.Name != "Parent" && wrapper.Node.Tag != null && Directory.Exists(wrapper.Node.Tag.ToString()))
                         {
-                            objectpaths.Add(System.IO.Path.Combine(wrapper.Node.Tag.ToString(), wrapper.Node.Name.ToString()));
+                            objectpaths.Add(System.IO.Path.Combine(wrapper.Node.Tag.ToString(), wrapper.Node.Name));
                         }
                     }
                 }
@@ -1065,7 +1065,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
                 {
                     if (item.Name != "Parent" && item.Tag != null && Directory.Exists(item.Tag.ToString()))
                     {
-                        objectpaths.Add(System.IO.Path.Combine(item.Tag.ToString(), item.Name.ToString()));
+                        objectpaths.Add(System.IO.Path.Combine(item.Tag.ToString(), item.Name));
                     }
                 }
             }
@@ -1113,7 +1113,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
                     {
                         if (wrapper.Node.Name != "Parent" && wrapper.Node.Tag != null && Directory.Exists(wrapper.Node.Tag.ToString()))
                         {
-                            objectpaths.Add(System.IO.Path.Combine(wrapper.Node.Tag.ToString(), wrapper.Node.Name.ToString()));
+                            objectpaths.Add(System.IO.Path.Combine(wrapper.Node.Tag.ToString(), wrapper.Node.Name));
                         }
                     }
                 }
@@ -1121,7 +1121,7 @@ namespace torneTec.MotionDesk.LibraryBrowser
                 {
                     if (item.Name != "Parent" && item.Tag != null && Directory.Exists(item.Tag.ToString()))
                     {
-                        objectpaths.Add(System.IO.Path.Combine(item.Tag.ToString(), item.Name.ToString()));
+                        objectpaths.Add(System.IO.Path.Combine(item.Tag.ToString(), item.Name));
                     }
                 }
             }
@@ -1870,9 +1870,9 @@ namespace torneTec.MotionDesk.LibraryBrowser
             tv.Nodes[nodeIndex].Name = "Parent";
             string name = tv.Nodes[nodeIndex].Text;
 
-            tv.ImageList.Images.Add(name.ToString(), img.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, new IntPtr()));
-            tv.Nodes[nodeIndex].ImageKey = name.ToString();
-            tv.Nodes[nodeIndex].SelectedImageKey = name.ToString();
+            tv.ImageList.Images.Add(name, img.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, new IntPtr()));
+            tv.Nodes[nodeIndex].ImageKey = name;
+            tv.Nodes[nodeIndex].SelectedImageKey = name;
             img.Dispose();
             if (tv.Nodes[nodeIndex].Tag != null)
             {

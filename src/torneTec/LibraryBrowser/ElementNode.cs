@@ -35,9 +35,8 @@ namespace torneTec.LibraryBrowser
                 {
                     TreeNode newNode = new TreeNode(subDir.Name);
 
-                    string imageKey = string.Empty;
-                    imageKey = "Parent" + subDir.Parent.Name + Path.GetFileNameWithoutExtension(subDir.FullName);
-                    imageKey = imageKey.ToString().Replace(" ", string.Empty).Replace("_", string.Empty).Trim();
+                    string imageKey = "Parent" + subDir.Parent.Name + Path.GetFileNameWithoutExtension(subDir.FullName);
+                    imageKey = imageKey.Replace(" ", string.Empty).Replace("_", string.Empty).Trim();
 
                     if (subDir.GetDirectories().Length > 0)
                     {
@@ -63,15 +62,15 @@ namespace torneTec.LibraryBrowser
 
                         if (!imageList.Images.ContainsKey(imageKey))
                         {
-                            imageList.Images.Add(imageKey.ToString(), img.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                            imageList.Images.Add(imageKey, img.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                         }
                         img.Dispose();
                         str.Close();
                     }
 
                     newNode.Name = "Parent";
-                    newNode.ImageKey = imageKey.ToString();
-                    newNode.SelectedImageKey = imageKey.ToString();
+                    newNode.ImageKey = imageKey;
+                    newNode.SelectedImageKey = imageKey;
                     node.Nodes.Add(newNode);
                 }
             }
@@ -269,7 +268,7 @@ namespace torneTec.LibraryBrowser
                 string imageKey = string.Empty;
                 imageKey += subDir.Parent.Name;
                 imageKey += Path.GetFileNameWithoutExtension(subDir.FullName);
-                imageKey = imageKey.ToString().Replace(" ", string.Empty).Replace("_", string.Empty).Trim();
+                imageKey = imageKey.Replace(" ", string.Empty).Replace("_", string.Empty).Trim();
                 if (string.IsNullOrEmpty(current.Name))
                 {
                     previewPath.Append(Path.Combine(subDir.FullName, "Preview.png"));
@@ -288,7 +287,7 @@ namespace torneTec.LibraryBrowser
                         imageKey += ran.Next().ToString();
                     }
 
-                    imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                    imageList.Images.Add(imageKey, image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 }
                 else
                 {
@@ -297,15 +296,15 @@ namespace torneTec.LibraryBrowser
                     image = new Bitmap(str);
                     if (!imageList.Images.ContainsKey(imageKey))
                     {
-                        imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                        imageList.Images.Add(imageKey, image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                     }
                     str.Close();
                 }
 
                 image.Dispose();
                 image = null;
-                current.ImageKey = imageKey.ToString();
-                current.SelectedImageKey = imageKey.ToString();
+                current.ImageKey = imageKey;
+                current.SelectedImageKey = imageKey;
             }
             catch (NullReferenceException)
             {
@@ -331,13 +330,13 @@ namespace torneTec.LibraryBrowser
                 Bitmap image = new Bitmap(str);
                 if (!imageList.Images.ContainsKey(imageKey))
                 {
-                    imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                    imageList.Images.Add(imageKey, image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 }
                 str.Close();
                 image.Dispose();
                 image = null;
-                current.ImageKey = imageKey.ToString();
-                current.SelectedImageKey = imageKey.ToString();
+                current.ImageKey = imageKey;
+                current.SelectedImageKey = imageKey;
             }
             catch (NullReferenceException)
             {
@@ -363,7 +362,7 @@ namespace torneTec.LibraryBrowser
                 string imageKey = string.Empty;
                 imageKey += subDir.Parent.Name;
                 imageKey += Path.GetFileNameWithoutExtension(subDir.FullName);
-                imageKey = imageKey.ToString().Replace(" ", string.Empty).Replace("_", string.Empty).Trim();
+                imageKey = imageKey.Replace(" ", string.Empty).Replace("_", string.Empty).Trim();
                 if (string.IsNullOrEmpty(current.Name))
                 {
                     previewPath.Append(Path.Combine(subDir.FullName, "Preview.png"));
@@ -382,7 +381,7 @@ namespace torneTec.LibraryBrowser
                         imageKey += ran.Next().ToString();
                     }
 
-                    imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                    imageList.Images.Add(imageKey, image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                 }
                 else
                 {
@@ -391,15 +390,15 @@ namespace torneTec.LibraryBrowser
                     image = new Bitmap(str);
                     if (!imageList.Images.ContainsKey(imageKey))
                     {
-                        imageList.Images.Add(imageKey.ToString(), image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
+                        imageList.Images.Add(imageKey, image.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, IntPtr.Zero));
                     }
                     str.Close();
                 }
 
                 image.Dispose();
                 image = null;
-                current.ImageKey = imageKey.ToString();
-                current.SelectedImageKey = imageKey.ToString();
+                current.ImageKey = imageKey;
+                current.SelectedImageKey = imageKey;
             }
             catch (NullReferenceException)
             {

@@ -97,7 +97,7 @@ namespace torneTec.LibraryBrowser
                         {
                             foreach (var j in filesInfo)
                             {
-                                if (Constants.ColladaExtensions.ToString().ToLower().Contains(j.Extension.ToLower()))
+                                if (Constants.ColladaExtensions.ToLower().Contains(j.Extension.ToLower()))
                                 {
                                     if (chkObjectName && j.Name.ToLower().Replace(j.Extension.ToLower(), "").Contains(searchtxt.ToLower()))
                                     {
@@ -117,7 +117,7 @@ namespace torneTec.LibraryBrowser
                                     }
                                     if (IsSearchTextExists)
                                     {
-                                        Add3DObjectToTreeView(node, subDir, j.Name.ToString(), treeViewImageList);
+                                        Add3DObjectToTreeView(node, subDir, j.Name, treeViewImageList);
                                     }
                                     IsThrowException = true;
                                     break;
@@ -208,7 +208,7 @@ namespace torneTec.LibraryBrowser
                         {
                             foreach (var j in filesInfo)
                             {
-                                if (Constants.ColladaExtensions.ToString().ToLower().Contains(j.Extension.ToLower()))
+                                if (Constants.ColladaExtensions.ToLower().Contains(j.Extension.ToLower()))
                                 {
                                     IsThereModel = true;
                                     //check whether folder contains dae name exists as MD native object using onlt with filename
@@ -216,7 +216,7 @@ namespace torneTec.LibraryBrowser
                                     {
                                         continue;
                                     }
-                                    Add3DObjectToTreeView(node, subDir, j.Name.ToString(), treeViewImageList);
+                                    Add3DObjectToTreeView(node, subDir, j.Name, treeViewImageList);
                                     break;
                                 }
                             }
@@ -256,8 +256,7 @@ namespace torneTec.LibraryBrowser
             {
                 if (node.Tag != null)
                 {
-                    string fullfilePath = string.Empty;
-                    fullfilePath = Path.GetFullPath(node.Tag.ToString());
+                    string fullfilePath = Path.GetFullPath(node.Tag.ToString());
                     if (Directory.Exists(fullfilePath))
                     {
                         foreach (TreeNode subnode in node.Nodes)
@@ -367,12 +366,12 @@ namespace torneTec.LibraryBrowser
             Bitmap myBitmap = new Bitmap(imageStream);
             if (!treeViewImageList.Images.ContainsKey(key))
             {
-                treeViewImageList.Images.Add(key.ToString(), myBitmap.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, new IntPtr()));
+                treeViewImageList.Images.Add(key, myBitmap.GetThumbnailImage(Constants.PreviewImageWidth, Constants.PreviewImageHeight, null, new IntPtr()));
             }
             imageStream.Close();
             myBitmap.Dispose();
-            tn.ImageKey = key.ToString();
-            tn.SelectedImageKey = key.ToString();
+            tn.ImageKey = key;
+            tn.SelectedImageKey = key;
         }
         #endregion
 
@@ -386,7 +385,7 @@ namespace torneTec.LibraryBrowser
         private void ReadReferenceObjects(TreeNode tn, ImageList treeViewImageList, TreeNode parentNode, string customerObjectsPath)
         {
 
-            string fpath = Path.Combine(tn.Tag.ToString(), tn.Name.ToString());
+            string fpath = Path.Combine(tn.Tag.ToString(), tn.Name);
             try
             {
                 if (Directory.Exists(Path.GetDirectoryName(fpath)) && File.Exists(fpath))
@@ -484,12 +483,11 @@ namespace torneTec.LibraryBrowser
             {
                 if (!string.IsNullOrEmpty(xmlFragment))
                 {
-                    XDocument doc = new XDocument();
-                    doc = XDocument.Parse(xmlFragment);
+                    XDocument doc = XDocument.Parse(xmlFragment);
                     IEnumerable<XElement> allElements = doc.Descendants();
                     var mylist = allElements.Where(x => x.Name.LocalName == "Attribute" && x.Attribute("name").Value == attributeType)
                         .SelectMany(x => x.Elements()).ToList();
-                    return mylist.Count > 0 ? (string)mylist[0].Value : string.Empty;
+                    return mylist.Count > 0 ? mylist[0].Value : string.Empty;
                 }
                 else
                     return string.Empty;
@@ -519,7 +517,7 @@ namespace torneTec.LibraryBrowser
         {
             string validItem = string.Empty;
             FileInfo fileInfo = new FileInfo(item);
-            string vItem = fileInfo.Name.ToString();
+            string vItem = fileInfo.Name;
             string vItemDirectoryName = fileInfo.DirectoryName.ToString();
             String invalidChars = new string(Path.GetInvalidFileNameChars());
             Regex Re = new Regex(string.Format("[{0}]", Regex.Escape(invalidChars)));

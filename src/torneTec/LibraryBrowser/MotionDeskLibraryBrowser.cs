@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using torneTec.Common.ToolsIntegration;
@@ -275,7 +274,7 @@ namespace torneTec.LibraryBrowser
                     object objSearch;
                     if (stream.ReadData(ref strTag, out objSearch) == (int)OperationResult.dsERR_OK)
                     {
-                        RecentSearch = Convert.ToString((objSearch));
+                        RecentSearch = Convert.ToString(objSearch);
                     }
                 }
                 serviceProvider = new ServiceProvider();
@@ -298,12 +297,8 @@ namespace torneTec.LibraryBrowser
                     }
 
 
-                    string[] RecentHistory = new string[10];
-                    RecentHistory = RecentSearch.Split(new char[] { ',' });
-                    var Items = from s in RecentHistory
-                                select s;
-                    int count = Items.Count<string>();
-                    if (count > 0)
+                    string[] RecentHistory = RecentSearch.Split(new char[] { ',' });
+                    if (RecentHistory.Length > 0)
                     {
                         SetRecentHistory(RecentHistory);
                     }

@@ -50,11 +50,11 @@ namespace torneTec.LibraryBrowser
         {
             try
             {
-                if (!String.IsNullOrEmpty(cmbSearch.Text.Trim()) && !cmbSearch.Items.Contains(cmbSearch.Text.ToString()))
+                if (!String.IsNullOrEmpty(cmbSearch.Text.Trim()) && !cmbSearch.Items.Contains(cmbSearch.Text))
                 {
                     if (recentSearchedCollection.Count < Constants.TotalCountOfHistoryItems)
                     {
-                        if (!recentSearchedCollection.Contains(cmbSearch.Text.ToString()))
+                        if (!recentSearchedCollection.Contains(cmbSearch.Text))
                         {
                             recentSearchedCollection.Insert(0, cmbSearch.Text);
                             cmbSearch.Items.Insert(0, cmbSearch.Text);
@@ -62,7 +62,7 @@ namespace torneTec.LibraryBrowser
                     }
                     else
                     {
-                        if (!cmbSearch.Items.Contains(cmbSearch.Text.ToString()))
+                        if (!cmbSearch.Items.Contains(cmbSearch.Text))
                         {
                             recentSearchedCollection.RemoveAt(recentSearchedCollection.Count - 1);
 
@@ -71,7 +71,7 @@ namespace torneTec.LibraryBrowser
                             else
                                 cmbSearch.Items.RemoveAt(Constants.TotalCountOfHistoryItems - 1);
 
-                            if (!recentSearchedCollection.Contains(cmbSearch.Text.ToString()))
+                            if (!recentSearchedCollection.Contains(cmbSearch.Text))
                             {
                                 recentSearchedCollection.Insert(0, cmbSearch.Text);
                                 cmbSearch.Items.Insert(0, cmbSearch.Text);
@@ -97,7 +97,7 @@ namespace torneTec.LibraryBrowser
             {
                 if (count < Constants.TotalCountOfHistoryItems)
                 {
-                    if (!cmbSearch.Items.Contains(filterToken.ToString()))
+                    if (!cmbSearch.Items.Contains(filterToken))
                     {
                         count++;
                         cmbSearch.Items.Insert(0, filterToken);
@@ -155,7 +155,7 @@ namespace torneTec.LibraryBrowser
 
                     foreach (string keyword in keywordnodes)
                     {
-                        cmbSearch.Items.Remove(keyword.ToString());
+                        cmbSearch.Items.Remove(keyword);
                     }
                 }
             }
@@ -176,8 +176,7 @@ namespace torneTec.LibraryBrowser
                 DirectoryInfo[] subDirs;
                 foreach (string fPath in fPaths)
                 {
-                    bool IsDirExists = System.IO.Directory.Exists(fPath);
-                    if (IsDirExists)
+                    if (Directory.Exists(fPath))
                     {
                         subDir = new DirectoryInfo(fPath);
                         subDirs = subDir.GetDirectories();
@@ -211,13 +210,13 @@ namespace torneTec.LibraryBrowser
                 DirectoryInfo[] subDirs = subDir.GetDirectories();
                 if (subDirs.Length > 0)
                 {
-                    string[] dirPath = { subDir.FullName.ToString() };
+                    string[] dirPath = { subDir.FullName };
                     this.GetSuggesstionForObjectNames(dirPath, aCompleteCollection);
                 }
 
                 if (subDir.Name.StartsWith("$"))
                 {
-                    if (!aCompleteCollection.Contains(subDir.Name.ToString()))
+                    if (!aCompleteCollection.Contains(subDir.Name))
                     {
                         if (!subDir.Parent.Name.StartsWith("$"))
                         {
@@ -257,8 +256,7 @@ namespace torneTec.LibraryBrowser
                 foreach (string fPath in fPaths)
                 {
                     filePath = fPath;
-                    bool IsFileExists = System.IO.File.Exists(fPath);
-                    if (IsFileExists)
+                    if (File.Exists(fPath))
                     {
                         using (XmlReader reader = new XmlTextReader(fPath) { XmlResolver = null })
                         {
@@ -306,8 +304,7 @@ namespace torneTec.LibraryBrowser
                 foreach (string fPath in keywordPaths)
                 {
                     filePath = fPath;
-                    bool IsFileExists = System.IO.File.Exists(fPath);
-                    if (IsFileExists)
+                    if (File.Exists(fPath))
                     {
                         if (seperatorRequired)
                         {
@@ -331,9 +328,9 @@ namespace torneTec.LibraryBrowser
                             {
                                 reader.ReadToFollowing("Keyword");
                                 string currentKeyWord = reader.ReadString();
-                                if (!String.IsNullOrEmpty(currentKeyWord) && !keywords.Contains(currentKeyWord.ToString()))
+                                if (!String.IsNullOrEmpty(currentKeyWord) && !keywords.Contains(currentKeyWord))
                                 {
-                                    keywords.Add(currentKeyWord.ToString());
+                                    keywords.Add(currentKeyWord);
                                 }
                             }
                             reader.Close();
